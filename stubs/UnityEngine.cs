@@ -23,9 +23,7 @@ namespace UnityEngine
 
     public class AudioClip { }
 
-    /// <summary>
-    /// A device: it plays nothing and only logs.
-    /// </summary>
+    // A device: it plays nothing and only logs.
     public class AudioSource : Component
     {
         public void PlayOneShot(AudioClip clip) { Debug.Log(name + ": plays a clip"); }
@@ -55,9 +53,7 @@ namespace UnityEngine
 
         public void SetActive(bool value) { activeSelf = value; }
 
-        /// <summary>
-        /// An active object of the loaded scene with that name, else null.
-        /// </summary>
+        // An active object of the loaded scene with that name, else null.
         public static GameObject Find(string name)
         {
             return scene.Find(obj => obj.activeSelf && obj.name == name);
@@ -70,10 +66,8 @@ namespace UnityEngine
             return component;
         }
 
-        /// <summary>
-        /// Calls the method of that name, private or not, on each component that has one: how the
-        /// host sends Awake, Start, Update and OnMouseUp.
-        /// </summary>
+        // Calls the method of that name, private or not, on each component that has one: how the
+        // host sends Awake, Start, Update and OnMouseUp.
         public void SendMessage(string methodName)
         {
             foreach (Component component in components)
@@ -102,9 +96,7 @@ namespace UnityEngine
     {
         public float x, y, z, w;
 
-        /// <summary>
-        /// The rotation by e's angles in degrees, about z first, then x, then y, as in Unity.
-        /// </summary>
+        // The rotation by e's angles in degrees, about z first, then x, then y, as in Unity.
         public static Quaternion Euler(Vector3 e)
         {
             return Axis(e.y, 0, 1, 0) * Axis(e.x, 1, 0, 0) * Axis(e.z, 0, 0, 1);
@@ -117,9 +109,7 @@ namespace UnityEngine
             return new Quaternion { x = x * sin, y = y * sin, z = z * sin, w = (float)Math.Cos(half) };
         }
 
-        /// <summary>
-        /// The rotation b followed by a.
-        /// </summary>
+        // The rotation b followed by a.
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion
@@ -142,9 +132,7 @@ namespace UnityEngine
     {
         static readonly System.Random source = new System.Random();
 
-        /// <summary>
-        /// A whole number from min up to, but not including, max.
-        /// </summary>
+        // A whole number from min up to, but not including, max.
         public static int Range(int min, int max) { return source.Next(min, max); }
     }
 
@@ -169,10 +157,8 @@ namespace UnityEngine
     {
         public static string loadedLevelName = "";
 
-        /// <summary>
-        /// Drops the loaded scene's objects, as a level load does; the host then makes the new
-        /// scene's objects.
-        /// </summary>
+        // Drops the loaded scene's objects, as a level load does; the host then makes the new
+        // scene's objects.
         public static void LoadLevel(string name)
         {
             GameObject.scene.Clear();
@@ -183,9 +169,7 @@ namespace UnityEngine
         public static void OpenURL(string url) { Debug.Log("No browser here; the address: " + url); }
     }
 
-    /// <summary>
-    /// Saved values, kept in memory for as long as the program runs.
-    /// </summary>
+    // Saved values, kept in memory for as long as the program runs.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();

@@ -4,54 +4,44 @@ using System.Net;
 using UnityEngine;
 using Xunit;
 
+// The scripts share static state (saved values, the scene, rullrec's statics): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class TitleTests
 {
-    // The update-server stand-in, serving this folder's values; the game reaches it as its proxy.
+    // The update-server stand-in serves this folder; the title reaches it as its proxy.
     static readonly string served = Directory.CreateTempSubdirectory().FullName;
-    readonly GameObject popup, loading;
-    readonly title screen;
+    GameObject popup;
 
     static TitleTests()
     {
-        var server = UpdateServer.Serve(served, 0);
-        WebRequest.DefaultWebProxy = new WebProxy("http://" + server.LocalEndpoint);
+        WebRequest.DefaultWebProxy = new WebProxy("http://" + UpdateServer.Serve(served, 0).LocalEndpoint);
     }
 
-    public TitleTests()
-    {
-        PlayerPrefs.DeleteAll();
-        Application.LoadLevel("Title");
-        popup = new GameObject("popup");
-        loading = new GameObject("loading");
-        loading.SetActive(false);
-        screen = new GameObject("title").AddComponent<title>();
-        screen.loading = loading;
-        screen.gameObject.SendMessage("Awake");
-    }
-
-    void Start(string version, string sale)
+    // A new player, with a sale flag of an earlier start that the check keeps or replaces.
+    title Start(string version, string sale)
     {
         File.WriteAllText(Path.Combine(served, "update.txt"), version);
         File.Delete(Path.Combine(served, "bigsale.txt"));
         if (sale != null)
             File.WriteAllText(Path.Combine(served, "bigsale.txt"), sale);
-        // A sale flag of an earlier start, which the check keeps or replaces.
-        MoreGameProcessor.bigsale = "7";
+        PlayerPrefs.DeleteAll();
         PlayerPrefs.SetString("BigSale", "7");
-        screen.gameObject.SendMessage("Start");
+        MoreGameProcessor.bigsale = "7";
+        return Program.Title(out popup);
     }
 
     [Fact]
     public void AwakeSeedsNewPlayerAndKeepsReturningOne()
     {
-        Assert.Equal(5000f, PlayerPrefs.GetFloat("Coins"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Level"));
-        Assert.Equal(1000f, PlayerPrefs.GetFloat("ExperienceToLevel"));
+        PlayerPrefs.DeleteAll();
+        title screen = Program.Title(out popup);
+        Assert.Equal((5000f, 1, 1000f, "0"), (PlayerPrefs.GetFloat("Coins"), PlayerPrefs.GetInt("Level"),
+            PlayerPrefs.GetFloat("ExperienceToLevel"), PlayerPrefs.GetString("BigSale")));
         foreach (string key in new[] { "Experience", "LastLevelExperience", "DallyTime", "FunCheck", "TripleChance" })
             Assert.True(PlayerPrefs.HasKey(key), key);
-        Assert.Equal("0", PlayerPrefs.GetString("BigSale"));
-        long bonusTime = long.Parse(PlayerPrefs.GetString("BonusTime1"));
-        Assert.InRange(new DateTime(bonusTime) - DateTime.Now, TimeSpan.FromMinutes(59), TimeSpan.FromMinutes(60));
+        var bonusTime = new DateTime(long.Parse(PlayerPrefs.GetString("BonusTime1")));
+        Assert.InRange(bonusTime - DateTime.Now, TimeSpan.FromMinutes(59), TimeSpan.FromMinutes(60));
 
         PlayerPrefs.SetFloat("Coins", 1234);
         screen.gameObject.SendMessage("Awake");
@@ -61,13 +51,10 @@ public class TitleTests
     [Fact]
     public void NewerVersionShowsPopupKeepsSaleFlagAndBlocksTap()
     {
-        Start("105", "1");
-        Assert.True(popup.activeSelf);
-        Assert.Equal("7", MoreGameProcessor.bigsale);
-        Assert.Equal("7", PlayerPrefs.GetString("BigSale"));
-
+        title screen = Start("105", "1");
+        Assert.Equal((true, "7", "7"), (popup.activeSelf, MoreGameProcessor.bigsale, PlayerPrefs.GetString("BigSale")));
         screen.gameObject.SendMessage("OnMouseUp");
-        Scene.Frames(screen.gameObject, () => false);
+        Program.Frames(screen.gameObject, () => false);
         Assert.Equal("Title", Application.loadedLevelName);
     }
 
@@ -75,34 +62,27 @@ public class TitleTests
     public void SameVersionHidesPopupAndStoresSaleFlag()
     {
         Start("104", "1");
-        Assert.False(popup.activeSelf);
-        Assert.Equal("1", MoreGameProcessor.bigsale);
-        Assert.Equal("1", PlayerPrefs.GetString("BigSale"));
+        Assert.Equal((false, "1", "1"), (popup.activeSelf, MoreGameProcessor.bigsale, PlayerPrefs.GetString("BigSale")));
     }
 
     [Fact]
     public void NonIntegerVersionAndMissingSaleFileFallBack()
     {
-        Start("1.05", null);
-        Assert.False(popup.activeSelf);
-        Assert.Equal(0, screen.state);
-        Assert.Equal("0", MoreGameProcessor.bigsale);
-        Assert.Equal("0", PlayerPrefs.GetString("BigSale"));
+        title screen = Start("1.05", null);
+        Assert.Equal((false, 0, "0", "0"), (popup.activeSelf, screen.state, MoreGameProcessor.bigsale, PlayerPrefs.GetString("BigSale")));
     }
 
     [Fact]
     public void TapLoadsDallyOnceADayThenLobbyAfterLoading()
     {
-        Start("104", "0");
+        title screen = Start("104", "0");
         screen.gameObject.SendMessage("OnMouseUp");
         Assert.Equal("Dally", Application.loadedLevelName);
 
-        // Back on the title after the daily scene has run today.
         PlayerPrefs.SetInt("DallyTime", DateTime.Now.Day);
-        Application.LoadLevel("Title");
+        screen = Program.Title(out popup);
         screen.gameObject.SendMessage("OnMouseUp");
-        Assert.True(loading.activeSelf);
-        Time.deltaTime = 0.02f;
+        Assert.True(screen.loading.activeSelf);
         for (int frame = 0; frame < 10; frame++)
             screen.gameObject.SendMessage("Update");
         Assert.Equal("Title", Application.loadedLevelName);

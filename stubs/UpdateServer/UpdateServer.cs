@@ -21,9 +21,7 @@ public static class UpdateServer
         Thread.Sleep(Timeout.Infinite);
     }
 
-    /// <summary>
-    /// Starts answering on the port (0: any free one) and returns the listener.
-    /// </summary>
+    // Starts answering on the port (0: any free one) and returns the listener.
     public static TcpListener Serve(string folder, int port)
     {
         var listener = new TcpListener(IPAddress.Loopback, port);
