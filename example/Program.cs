@@ -14,12 +14,19 @@ public static class Program
         return obj;
     }
 
-    // Sends Update, a tenth of a second a frame, until the condition holds or 1000 frames have run.
+    // One frame: Update on each object, then LateUpdate on each.
+    public static void Frame(params GameObject[] objs)
+    {
+        foreach (GameObject obj in objs) obj.SendMessage("Update");
+        foreach (GameObject obj in objs) obj.SendMessage("LateUpdate");
+    }
+
+    // Runs frames, a tenth of a second each, until the condition holds or 1000 frames have run.
     public static void Frames(GameObject obj, Func<bool> until)
     {
         Time.deltaTime = 0.1f;
         for (int frame = 0; frame < 1000 && !until(); frame++)
-            obj.SendMessage("Update");
+            Frame(obj);
     }
 
     public static void Tap(string name) { GameObject.Find(name).SendMessage("OnMouseUp"); }

@@ -27,15 +27,19 @@ public class lobby_betting : MonoBehaviour {
     
     // Update is called once per frame
     void Update () {
-        // Only the replay_ok instance reacts to a finished purchase; the flag is cleared here so
-        // the popup closes once.
+        // Only the replay_ok instance reacts to a finished purchase; LateUpdate clears the flag
+        // after the wheel's Update too, so the popup closes once.
         if(this.name == "replay_ok" && rullrec.inapp_success == true)
         {
             Debug.Log("inapp event2");
             gemble_popup.SetActive(false);
-            rullrec.inapp_success = false;
             gemble_total_value.text = rullrec.temp_value;
         }
+    }
+
+    void LateUpdate () {
+        if(this.name == "replay_ok")
+            rullrec.inapp_success = false;
     }
 
     void OnMouseUp()

@@ -44,7 +44,6 @@ public class rullrec : MonoBehaviour {
         if(inapp_success == true)
         {
             start = true;
-            inapp_success = false;
             // A paid replay spins longer (3 to 5 seconds) and triples the payout.
             rand_count = UnityEngine.Random.Range(3, 6);
             cnt = UnityEngine.Random.Range(0, 11);
@@ -54,6 +53,11 @@ public class rullrec : MonoBehaviour {
                 cnt = 0;
         }
 	}
+
+    // Cleared after every Update, so the lobby's replay button sees the purchase too.
+    void LateUpdate () {
+        inapp_success = false;
+    }
 
     void OnMouseUp()
     {

@@ -64,18 +64,18 @@ public class LobbyTests
         GameObject replay = GameObject.Find("replay_ok");
         Program.Tap("GiftBonus");
         Program.Tap("replay_ok");
-        replay.SendMessage("Update");
+        Program.Frame(replay);
         Assert.True(popup.activeSelf);
 
         AndroidManager.Instance.purchasesSucceed = true;
         rullrec.temp_value = "3000";
         Program.Tap("replay_ok");
-        GameObject.Find("gemble_ok").SendMessage("Update");
+        Program.Frame(GameObject.Find("gemble_ok"));
         Assert.True(popup.activeSelf);
-        replay.SendMessage("Update");
+        Program.Frame(replay);
         Assert.Equal((false, "3000", false), (popup.activeSelf, lobby.gemble_total_value.text, rullrec.inapp_success));
         popup.SetActive(true);
-        replay.SendMessage("Update");
+        Program.Frame(replay);
         Assert.True(popup.activeSelf);
     }
 

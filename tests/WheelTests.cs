@@ -54,10 +54,17 @@ public class WheelTests
     public void PaidReplayPaysThreeTimesItsStopAndNeverTheMillion()
     {
         rullrec wheel = Monthly(DateTime.Now.Month);
+        // The double offer's replay button takes the same purchase in the same frame.
+        var button = new GameObject("replay_ok").AddComponent<lobby_betting>();
+        button.gemble_popup = wheel.double_manager;
+        button.gemble_total_value = Program.Text("gemble_total_value");
         for (int replay = 0; replay < 100; replay++)
         {
             wheel.reward_manager.SetActive(false);
+            wheel.double_manager.SetActive(true);
             rullrec.inapp_success = true;
+            Program.Frame(wheel.gameObject, button.gameObject);
+            Assert.False(wheel.double_manager.activeSelf);
             Program.Frames(wheel.gameObject, () => wheel.reward_manager.activeSelf);
             Assert.False(rullrec.inapp_success);
             Assert.Equal((3 * PaidAtStop(wheel, wheel.rotate_z)).ToString(), wheel.special_bonus.text);
