@@ -117,8 +117,7 @@ public class title : MonoBehaviour
         {
             var wc = new WebClient();
             byte[] receivedData = wc.DownloadData("http://zaldevex.example/bigsale.txt");
-            string content = Encoding.UTF8.GetString(receivedData);
-            return content;
+            return Encoding.UTF8.GetString(receivedData);
         }
         catch (Exception err)
         {
